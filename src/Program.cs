@@ -47,8 +47,8 @@ namespace p2huff
 					argPos++;
 					break;
 				case 1:
-					// uint.Parse throws on a negative or non-numeric offset, which the catch below
-					// reports and rethrows.
+					// uint.Parse throws on a negative or non-numeric offset; this runs before the
+					// try below, so the exception goes out without the ERROR line.
 					offset = uint.Parse(args[i]);
 					argPos++;
 					break;

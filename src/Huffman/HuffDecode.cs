@@ -24,6 +24,8 @@ namespace p2huff.Huffman
 			int ptr = 32;
 			uint bits = stream.popBits(ref ptr);
 			//ptr now holds the number of bits actually read
+			//A short read is right-aligned, so move it to the top of the window
+			bits = bits << (32 - ptr);
 			
 			while(ptr > 0)
 			{
