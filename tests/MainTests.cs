@@ -14,8 +14,8 @@ namespace p2huff.Tests
 		//Writes PREFIX junk bytes, then a TXT2 chunk holding the tree and the stream
 		private static string writeFile (byte[] stream)
 		{
-			byte[] body = new byte[12 + 8 + words.Length * 4 + stream.Length];
 			int streamStart = 12 + 8 + words.Length * 4;
+			byte[] body = new byte[streamStart + stream.Length];
 			body[0] = 12;
 			body[8] = (byte)streamStart;
 			for (int i=0; i < words.Length; i++)
