@@ -51,6 +51,10 @@ namespace p2huff
 			//Apply overlap
 			bits = bits << overlap;
 			
+			//Fill the low overlap bits from the fifth byte
+			if (index + 4 < stream.Length)
+				bits = bits | (uint)(stream[index + 4] >> (8 - overlap));
+			
 			//Apply mask (remove not wanted bits)
 			bits = bits >> (32 - numBits);
 			

@@ -28,7 +28,7 @@ namespace p2huff
 		
 		public byte[] getTreeBytes()
 		{
-			if (treeLength > 0)
+			if (treeLength > 8)
 			{
 				// The first 8 bytes of the tree area are skipped, so treeLength must exceed 8.
 				byte[] treeBytes = new byte[treeLength-8];

@@ -11,15 +11,17 @@ namespace p2huff.Tests
 		private static readonly int[] words = { 258, 130, 67, 66, 65, 256, 257 };
 		private const int PREFIX = 5;
 
-		//Writes PREFIX junk bytes, then a TXT2 chunk holding the tree and the stream
-		private static string writeFile (byte[] stream)
+		//Writes PREFIX junk bytes, then a TXT2 chunk holding the tree (words unless given) and the stream
+		private static string writeFile (byte[] stream, params int[] tree)
 		{
-			int streamStart = 12 + 8 + words.Length * 4;
+			if (tree.Length == 0)
+				tree = words;
+			int streamStart = 12 + 8 + tree.Length * 4;
 			byte[] body = new byte[streamStart + stream.Length];
 			body[0] = 12;
 			body[8] = (byte)streamStart;
-			for (int i=0; i < words.Length; i++)
-				BitConverter.GetBytes(words[i]).CopyTo(body, 20 + i * 4);
+			for (int i=0; i < tree.Length; i++)
+				BitConverter.GetBytes(tree[i]).CopyTo(body, 20 + i * 4);
 			stream.CopyTo(body, streamStart);
 
 			MemoryStream ms = new MemoryStream();
@@ -74,6 +76,16 @@ namespace p2huff.Tests
 			string printed = run(file, "" + PREFIX);
 			File.Delete(file);
 			Assert.EndsWith("\nABC\u0082CABA" + Environment.NewLine, printed);
+		}
+
+		[Fact]
+		public void decodeDropsCodeCutOffByStreamEnd ()
+		{
+			//Tree words 257, 67, 66, 256, 65 give A=0, B=10, C=11; the last bit starts a B the stream cuts off
+			string file = writeFile(new byte[] { 0x01 }, 257, 67, 66, 256, 65);
+			string printed = run(file, "" + PREFIX);
+			File.Delete(file);
+			Assert.EndsWith("\nAAAAAAA" + Environment.NewLine, printed);
 		}
 
 		[Fact]

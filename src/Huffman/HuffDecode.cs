@@ -32,7 +32,8 @@ namespace p2huff.Huffman
 				int consumed = 0;
 				char OK = tree.decode(bits, ref consumed);
 				
-				if (consumed > 0)
+				//A code that runs past the real bits was read partly from padding, so it is dropped
+				if (consumed > 0 && consumed <= ptr)
 				{
 					sb.Append(OK);
 					
@@ -65,8 +66,8 @@ namespace p2huff.Huffman
 				}
 				else
 				{
-					// consumed is zero only if the root itself is a leaf, so stop rather than loop
-					// forever.
+					// consumed is zero only if the root itself is a leaf, and a code past the real bits
+					// ends the text too, so stop rather than loop forever.
 					break;
 				}
 			}
