@@ -30,12 +30,12 @@ namespace p2huff.Huffman
 			while(ptr > 0)
 			{
 				int consumed = 0;
-				char OK = tree.decode(bits, ref consumed);
+				char character = tree.decode(bits, ref consumed);
 				
 				//A code that runs past the real bits was read partly from padding, so it is dropped
 				if (consumed > 0 && consumed <= ptr)
 				{
-					sb.Append(OK);
+					sb.Append(character);
 					
 					//Prepare for next decode
 					bits = bits << consumed;

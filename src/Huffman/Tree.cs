@@ -17,30 +17,30 @@ namespace p2huff.Huffman
 			{
 				//Each node is 32-bits long, so we need to convert the byte array into a 32-bit one
 				//So that we know the meaning of each byte
-				int[] bArr = new int[treeNodeBytes.Length/4];
+				int[] nodeWords = new int[treeNodeBytes.Length/4];
 				
 				//Join bytes into 32-bits integers
 				int j = 0;
 				for (int i=0; i < treeNodeBytes.Length; i+=4)
 				{
 					// Each node word is little endian, e.g. bytes 01 02 00 00 give 0x201.
-					bArr[j] = ((treeNodeBytes[i] & 0xFF) | ((treeNodeBytes[i+1] & 0xFF) << 8) | ((treeNodeBytes[i+2] & 0xFF) << 16) | ((treeNodeBytes[i+3] & 0xFF) << 24));
+					nodeWords[j] = ((treeNodeBytes[i] & 0xFF) | ((treeNodeBytes[i+1] & 0xFF) << 8) | ((treeNodeBytes[i+2] & 0xFF) << 16) | ((treeNodeBytes[i+3] & 0xFF) << 24));
 					j++;
 				}
 			
 				// The first word is the root number and also the highest index, so the array is
 				// sized to hold it.
-				tree = new Node[bArr[0]+1];
+				tree = new Node[nodeWords[0]+1];
 				//Create the tree root node
-				tree[bArr[0]] = new Node(bArr[0]);
+				tree[nodeWords[0]] = new Node(nodeWords[0]);
 				
 				//Insert all remaining nodes
-				for (int k=bArr.Length-1; k >= 1; k--)
+				for (int k=nodeWords.Length-1; k >= 1; k--)
 				{
 					// Nodes are inserted from the last word back to the second, and each fills the
 					// first empty child slot found scanning from the highest index; changing
 					// either order changes the tree shape.
-					insertNode(bArr[k]);
+					insertNode(nodeWords[k]);
 				}
 			}
 			else
@@ -104,13 +104,13 @@ namespace p2huff.Huffman
 					}
 					
 					//Get the MSB of the bits param
-					uint lsb = (bits >> (INBITS-1)) & 0x1;
+					uint msb = (bits >> (INBITS-1)) & 0x1;
 					
 					//Shift left the MSB so that the next time we get the MSB+1 bit
 					bits = bits << 1;
 					
 					//Get the next node from the tree
-					pos = tree[pos].children[lsb];
+					pos = tree[pos].children[msb];
 				}
 			}
 
