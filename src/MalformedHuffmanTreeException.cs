@@ -1,5 +1,4 @@
 using System;
-using p2huff.Huffman;
 
 namespace p2huff
 {

@@ -87,8 +87,6 @@ namespace p2huff.Huffman
 		/// </summary>
 		public char decode(uint bits, ref int consumed)
 		{
-			char character = '\0';
-			
 			if (tree != null && tree.Length > 0)
 			{
 				int pos = tree.Length-1;
@@ -97,10 +95,9 @@ namespace p2huff.Huffman
 					if (pos < 256)
 					{
 						//Terminal value found
-						character = (char) pos;
 						consumed = i;
 						
-						return character;
+						return (char) pos;
 					}
 					
 					//Get the MSB of the bits param
